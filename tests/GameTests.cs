@@ -50,6 +50,14 @@ public class GameTests
         return top;
     }
 
+    static void TitleLoadsAfter(int frames)
+    {
+        Run(frames - 1);
+        Assert.Equal("Cave", Engine.Scene);
+        Run(1);
+        Assert.Equal("SampleScene", Engine.Scene);
+    }
+
     [Fact]
     public void StartButtonScrollsTheIntroUntilCaveLoads()
     {
@@ -339,17 +347,12 @@ public class GameTests
         Run(1);
         Assert.Equal(3, boss.times);
         Assert.Equal("你们两个,快点杀了对方！", boss.text1.text);
-        (string text, Sprite face, int left)[] taunts =
+        foreach ((int left, int right, string text, Sprite face) in new[] {
+            (45, 50, "很好,就是这样,互相厮杀...", boss.happy.sprite),
+            (10, 50, "哈哈哈哈哈哈哈哈", boss.happy.sprite),
+            (10, 20, "好久没看过这么精彩的打斗了", boss.nom.sprite) })
         {
-            ("很好,就是这样,互相厮杀...", boss.happy.sprite, 45),
-            ("哈哈哈哈哈哈哈哈", boss.happy.sprite, 10),
-            ("好久没看过这么精彩的打斗了", boss.nom.sprite, 10),
-        };
-        Scenes.Left.life = 45;
-        foreach ((string text, Sprite face, int left) in taunts)
-        {
-            Scenes.Left.life = left;
-            if (text == taunts[2].text) Scenes.Right.life = 20;
+            (Scenes.Left.life, Scenes.Right.life) = (left, right);
             Run(1);
             Assert.Equal(text, boss.text1.text);
             Assert.Same(face, boss.now.sprite);
@@ -390,10 +393,7 @@ public class GameTests
         Assert.True(boss.black.activeSelf);
         Assert.Equal("获胜的角斗士成为了邪恶法师的副手,一起在图形王国肆虐", boss.text1.text);
         Assert.Equal(400, boss.text1.transform.position.y);
-        Run(248);
-        Assert.Equal("Cave", Engine.Scene);
-        Run(1);
-        Assert.Equal("SampleScene", Engine.Scene);
+        TitleLoadsAfter(249);
     }
 
     [Fact]
@@ -413,10 +413,7 @@ public class GameTests
         Assert.True(boss.transform.position.y < 3.77f);
         for (int i = 0; i < 400 && !boss.black.activeSelf; i++) Run(1);
         Assert.Equal(150, die.endtime);
-        Run(249);
-        Assert.Equal("Cave", Engine.Scene);
-        Run(1);
-        Assert.Equal("SampleScene", Engine.Scene);
+        TitleLoadsAfter(250);
     }
 
     [Fact]
