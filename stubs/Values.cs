@@ -20,7 +20,7 @@ namespace UnityEngine
 
     public record struct Vector3(float x, float y, float z)
     {
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+        internal float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float k) => new Vector3(a.x * k, a.y * k, a.z * k);
@@ -40,7 +40,7 @@ namespace UnityEngine
 
     public record struct Color(float r, float g, float b, float a)
     {
-        public static Color white => new Color(1, 1, 1, 1);
+        internal static Color white => new Color(1, 1, 1, 1);
         public static Color red => new Color(1, 0, 0, 1);
         public static Color blue => new Color(0, 0, 1, 1);
     }
