@@ -80,9 +80,9 @@ namespace UnityEngine
         internal static void EndFrame() => pressed.Clear();
 
         public static bool GetKey(string name) => held.Contains(name);
-        public static bool GetKey(KeyCode key) => held.Contains(key.ToString());
+        public static bool GetKey(KeyCode key) => GetKey(key.ToString());
         public static bool GetKeyDown(string name) => pressed.Contains(name);
-        public static bool GetKeyDown(KeyCode key) => pressed.Contains(key.ToString());
+        public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
     }
 
     public struct LayerMask

@@ -50,6 +50,13 @@ public class GameTests
         return top;
     }
 
+    /// <summary>The weapon is destroyed and the boss counts one weapon fewer than count.</summary>
+    static void AssertGone(Weapenprime weapon, int count)
+    {
+        Assert.True(weapon == null);
+        Assert.Equal(count - 1, Scenes.Boss.weaponnumber);
+    }
+
     static void TitleLoadsAfter(int frames)
     {
         Run(frames - 1);
@@ -198,8 +205,7 @@ public class GameTests
         int count = Scenes.Boss.weaponnumber;
         Object.Instantiate(Scenes.Boss.sword, Scenes.Left.transform.position + new Vector3(1.2f, 0, 0), Quaternion.identity);
         Run(1);
-        Assert.True(bow == null);
-        Assert.Equal(count - 1, Scenes.Boss.weaponnumber);
+        AssertGone(bow, count);
     }
 
     [Fact]
@@ -243,8 +249,7 @@ public class GameTests
             Run(1, "j");
         }
         Run(1);
-        Assert.True(bow == null);
-        Assert.Equal(count - 1, Scenes.Boss.weaponnumber);
+        AssertGone(bow, count);
     }
 
     [Fact]
@@ -279,8 +284,7 @@ public class GameTests
         Run(250, "LeftArrow");
         Assert.Equal(35, Scenes.Right.life);
         Assert.Equal(50, Scenes.Left.life);
-        Assert.True(sword == null);
-        Assert.Equal(count - 1, Scenes.Boss.weaponnumber);
+        AssertGone(sword, count);
     }
 
     [Theory]
