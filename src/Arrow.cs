@@ -65,6 +65,8 @@ public class Arrow : MonoBehaviour
                 // awake.
                 ads.enabled = false;
                 ads.enabled = true;
+
+                arrowlife--;
             }
             else if (attackrightplayer && collision.gameObject.GetComponent<Player>().rightplayer)
             {
@@ -98,15 +100,19 @@ public class Arrow : MonoBehaviour
                     arrowlife--;
                 }
             }
-            // This is a separate if, not an else-if, so a type 3 arrow that hits the left player
-            // runs both blocks and deals damage twice.
-            if(!attackrightplayer && !collision.gameObject.GetComponent<Player>().rightplayer)
+            else if(!attackrightplayer && !collision.gameObject.GetComponent<Player>().rightplayer)
             {
                 collision.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
                 collision.gameObject.GetComponent<Player>().Gethit(this.transform.position, power, damage, blood);
 
                 ads.enabled = false;
                 ads.enabled = true;
+
+                if (type == 1)
+                {
+                    GameObject temp = Instantiate(particle, transform.position, Quaternion.identity);
+                    temp.SetActive(true);
+                }
 
                 if (type != 2 && type != 3)
                 {

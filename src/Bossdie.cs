@@ -25,6 +25,8 @@ public class Bossdie : MonoBehaviour
     public void StartFalling()
     {
         startingRotation = transform.eulerAngles.z;
+        // Bossai stops here, so its Update never gets to show the mad face.
+        boai.now.sprite = boai.mad.sprite;
         boai.enabled = false;
         pl.enabled = false;
         vl.enabled = true;
@@ -39,7 +41,7 @@ public class Bossdie : MonoBehaviour
             // The fall speeds up by 30 units/s every second, so the boss accelerates downward.
             fallSpeed += Time.deltaTime*30;
             transform.Translate(Vector2.down * fallSpeed * Time.deltaTime);
-            float newRotation = (startingRotation + rotationalSpeed * Time.deltaTime) % 360;
+            float newRotation = (transform.eulerAngles.z + rotationalSpeed * Time.deltaTime) % 360;
             transform.eulerAngles = new Vector3(0, 0, newRotation);
         }
     }

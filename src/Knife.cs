@@ -74,7 +74,7 @@ public class Knife : Weapenprime
         {
             if (box2 != null)
             {
-                box2.enabled = true;
+                box2.enabled = false;
             }
             else
             {
@@ -102,7 +102,7 @@ public class Knife : Weapenprime
         {
             if (box2 != null)
             {
-                box2.enabled = true;
+                box2.enabled = false;
             }
             else
             {

@@ -50,12 +50,11 @@ public class Startui : MonoBehaviour
         {
             time--;
             rect.transform.position = new Vector3(rect.transform.position.x, rect.transform.position.y+speed, rect.transform.position.z);
-        }
-        // The load happens when time reaches 1, one step before the end. With timeset = 1 this
-        // never happens, because time drops straight to 0.
-        if(time ==1)
-        {
-            SceneManager.LoadScene("Cave");
+            // The load happens when time reaches 0, after the last step of the scroll.
+            if(time ==0)
+            {
+                SceneManager.LoadScene("Cave");
+            }
         }
     }
 }

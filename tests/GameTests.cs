@@ -75,9 +75,9 @@ public class GameTests
         Assert.True(title.fuck.activeSelf);
         Run(1);
         Assert.Equal(-298, title.rect.position.y);
-        Run(297);
+        Run(298);
         Assert.Equal("SampleScene", Engine.Scene);
-        Assert.Equal(296, title.rect.position.y);
+        Assert.Equal(298, title.rect.position.y);
         Run(1);
         Assert.Equal("Cave", Engine.Scene);
     }
@@ -281,7 +281,9 @@ public class GameTests
         Cave();
         Knife sword = Give<Knife>(Scenes.Left, Scenes.Boss.sword);
         int count = Scenes.Boss.weaponnumber;
-        Run(250, "LeftArrow");
+        Run(65, "LeftArrow");
+        Assert.Equal(50, Scenes.Right.life);
+        Run(185, "LeftArrow", "j");
         Assert.Equal(35, Scenes.Right.life);
         Assert.Equal(50, Scenes.Left.life);
         AssertGone(sword, count);
@@ -294,9 +296,13 @@ public class GameTests
     {
         Cave();
         Player holder = rightHolds ? Scenes.Right : Scenes.Left, victim = rightHolds ? Scenes.Left : Scenes.Right;
-        Give<Knife>(holder, Scenes.Boss.bang);
-        Run(80, rightHolds ? "d" : "LeftArrow");
-        Assert.True(victim.life < 50);
+        Knife bang = Give<Knife>(holder, Scenes.Boss.bang);
+        string walk = rightHolds ? "d" : "LeftArrow";
+        Run(65, walk);
+        Assert.Equal(50, victim.life);
+        Run(1, walk, rightHolds ? "Keypad1" : "j");
+        Assert.Equal(45, victim.life);
+        Assert.Equal(2, bang.ar.arrowlife);
         Assert.Equal(50, holder.life);
     }
 
