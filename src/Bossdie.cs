@@ -15,7 +15,6 @@ public class Bossdie : MonoBehaviour
     public int endtime;
 
     public float rotationalSpeed = 100f; // 旋转速度
-    private float startingRotation;
     public GameObject black;
     public AudioSource vl;
     public bool ischangeed;
@@ -24,7 +23,6 @@ public class Bossdie : MonoBehaviour
     // 外部方法用来启动下落
     public void StartFalling()
     {
-        startingRotation = transform.eulerAngles.z;
         // Bossai stops here, so its Update never gets to show the mad face.
         boai.now.sprite = boai.mad.sprite;
         boai.enabled = false;
