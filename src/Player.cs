@@ -189,11 +189,11 @@ public class Player : MonoBehaviour
         // Either of the two foot points touching ground counts as grounded.
         isground = Physics2D.OverlapCircle(groundpoint.position, 0.002f, ground);
         isground2 = Physics2D.OverlapCircle(groundpoint2.position, 0.002f, ground);
-        bool a = isground | isground2;
+        bool grounded = isground | isground2;
 
         // jumptime is 35 right after a jump, so requiring < 30 blocks a second jump for about 5
         // steps.
-        if (Input.GetKeyDown("k")&a & jumptime < 30)
+        if (Input.GetKeyDown("k")&grounded & jumptime < 30)
         {
             // Vertical velocity is reset so every jump starts with the same impulse.
             rb.velocity = new Vector2(rb.velocity.x, 0);
@@ -201,11 +201,11 @@ public class Player : MonoBehaviour
             rb.AddForce(new Vector2(0, jumppush), ForceMode2D.Impulse);
         }
         // A jump pressed while falling, with jumptime below 20, is buffered and fires on landing.
-        if (Input.GetKeyDown("k") & !a && jumptime < 20 && rb.velocity.y < 0)
+        if (Input.GetKeyDown("k") & !grounded && jumptime < 20 && rb.velocity.y < 0)
         {
             prejump = true;
         }
-        if (a & prejump && jumptime < 30)
+        if (grounded & prejump && jumptime < 30)
         {
             rb.velocity = new Vector2(rb.velocity.x, 0);
             jumptime = 35;
@@ -218,18 +218,18 @@ public class Player : MonoBehaviour
     {
         isground = Physics2D.OverlapCircle(groundpoint.position, 0.002f, ground);
         isground2 = Physics2D.OverlapCircle(groundpoint2.position, 0.002f, ground);
-        bool a = isground | isground2;
-        if (Input.GetKeyDown(KeyCode.Keypad2) & a & jumptime < 30)
+        bool grounded = isground | isground2;
+        if (Input.GetKeyDown(KeyCode.Keypad2) & grounded & jumptime < 30)
         {
             rb.velocity = new Vector2(rb.velocity.x, 0);
             jumptime = 35;
             rb.AddForce(new Vector2(0, jumppush), ForceMode2D.Impulse);
         }
-        if (Input.GetKeyDown(KeyCode.Keypad2) & !a & jumptime < 20 & rb.velocity.y < 0)
+        if (Input.GetKeyDown(KeyCode.Keypad2) & !grounded & jumptime < 20 & rb.velocity.y < 0)
         {
             prejump = true;
         }
-        if (a & prejump & jumptime < 30)
+        if (grounded & prejump & jumptime < 30)
         {
             rb.velocity = new Vector2(rb.velocity.x, 0);
             jumptime = 35;
@@ -272,11 +272,11 @@ public class Player : MonoBehaviour
     public void Gethit(Vector2 pos, float power, int damage, int blood)
     {
 
-        Vector2 is1 = new Vector2(this.transform.position.x, this.transform.position.y) - pos;
+        Vector2 away = new Vector2(this.transform.position.x, this.transform.position.y) - pos;
         // The direction is normalised by hand. If pos equals the player's position, this divides
         // by zero.
-        Vector2 is2 = is1 / is1.magnitude;
-        rb.AddForce(is2 * power, ForceMode2D.Impulse);
+        Vector2 direction = away / away.magnitude;
+        rb.AddForce(direction * power, ForceMode2D.Impulse);
         gethit = true;
         gethittime = damage;
         life -= blood;
