@@ -54,22 +54,22 @@ public class Bow:Weapenprime
             // This is set on the prefab before Instantiate so the clone copies the team. Shots
             // from the left player hit the right player.
             arrow.GetComponent<Arrow>().attackrightplayer = true;
-            GameObject temp = Instantiate(arrow, this.transform.position, Quaternion.identity);
+            GameObject shot = Instantiate(arrow, this.transform.position, Quaternion.identity);
 
-            int k;
-            // k flips the horizontal launch speed to match the facing.
+            int side;
+            // side flips the horizontal launch speed to match the facing.
             if (left)
             {
-                k = -1;
+                side = -1;
             }
             else
             {
-                k = 1;
+                side = 1;
             }
 
-            temp.GetComponent<Rigidbody2D>().velocity = new Vector2(k * velocityofarrowx, velocityofarrowy);
+            shot.GetComponent<Rigidbody2D>().velocity = new Vector2(side * velocityofarrowx, velocityofarrowy);
             // Each shot gets its own gravity, so arrows can fly in an arc or flat.
-            temp.GetComponent<Rigidbody2D>().gravityScale = gravityofarrow;
+            shot.GetComponent<Rigidbody2D>().gravityScale = gravityofarrow;
 
         }
     }
@@ -83,20 +83,20 @@ public class Bow:Weapenprime
 
             // The right player's arrows target the left player.
             arrow.GetComponent<Arrow>().attackrightplayer = false;
-            GameObject temp = Instantiate(arrow, this.transform.position, Quaternion.identity);
+            GameObject shot = Instantiate(arrow, this.transform.position, Quaternion.identity);
 
-            int k;
+            int side;
             if (left)
             {
-                k = -1;
+                side = -1;
             }
             else
             {
-                k = 1;
+                side = 1;
             }
 
-            temp.GetComponent<Rigidbody2D>().velocity = new Vector2(k * velocityofarrowx, velocityofarrowy);
-            temp.GetComponent<Rigidbody2D>().gravityScale = gravityofarrow;
+            shot.GetComponent<Rigidbody2D>().velocity = new Vector2(side * velocityofarrowx, velocityofarrowy);
+            shot.GetComponent<Rigidbody2D>().gravityScale = gravityofarrow;
 
         }
     }

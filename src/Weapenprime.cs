@@ -61,21 +61,21 @@ public class Weapenprime : MonoBehaviour
             onplayer = true;
             // Marks this weapon as held, so other weapons' strike checks skip it.
             GetComponent<Getmark>().isgeted = true;
-            int a;
+            int side;
             if (collision.GetComponent<Player>().isleft)
             {
                 transform.localScale = new Vector3(transform.localScale.x, -transform.localScale.y, transform.localScale.z);
-                a = -1;
+                side = -1;
             }
             else
             {
                 transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y, transform.localScale.z);
-                a = 1;
+                side = 1;
             }
             
             // Offsets weapenlong toward the facing side: weapenlong 0.5 facing left gives holder x
             // - 0.5.
-            transform.position = new Vector3(collision.transform.position.x + weapenlong * a, collision.transform.position.y, collision.transform.position.z);
+            transform.position = new Vector3(collision.transform.position.x + weapenlong * side, collision.transform.position.y, collision.transform.position.z);
             transform.parent = collision.transform;
 
             collision.GetComponent<Player>().getweapen = true;
