@@ -81,8 +81,8 @@ public class Arrow : MonoBehaviour
 
                 if (type == 1)
                 {
-                    GameObject temp = Instantiate(particle, transform.position, Quaternion.identity);
-                    temp.SetActive(true);
+                    GameObject effect = Instantiate(particle, transform.position, Quaternion.identity);
+                    effect.SetActive(true);
 
                     ads.enabled = false;
                     ads.enabled = true;
@@ -110,8 +110,8 @@ public class Arrow : MonoBehaviour
 
                 if (type == 1)
                 {
-                    GameObject temp = Instantiate(particle, transform.position, Quaternion.identity);
-                    temp.SetActive(true);
+                    GameObject effect = Instantiate(particle, transform.position, Quaternion.identity);
+                    effect.SetActive(true);
                 }
 
                 if (type != 2 && type != 3)
@@ -130,8 +130,8 @@ public class Arrow : MonoBehaviour
 
             if (type == 1)
             {
-                GameObject temp = Instantiate(particle, transform.position, Quaternion.identity);
-                temp.SetActive(true);
+                GameObject effect = Instantiate(particle, transform.position, Quaternion.identity);
+                effect.SetActive(true);
                 collision.GetComponent<Bossdie>().StartFalling();
             }
             else

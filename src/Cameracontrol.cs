@@ -21,10 +21,10 @@ public class Cameracontrol : MonoBehaviour
     {
         // z = -10 keeps the camera in front of the 2D scene.
         transform.position = new Vector3((ts1.position.x + ts2.position.x) / 2f, (ts1.position.y + ts2.position.y) / 2f,-10);
-        Vector2 dis = new Vector2(ts1.position.x - ts2.position.x, ts1.position.y - ts2.position.y);
-        float dis2 = dis.magnitude;
+        Vector2 offset = new Vector2(ts1.position.x - ts2.position.x, ts1.position.y - ts2.position.y);
+        float distance = offset.magnitude;
         // The size grows linearly with distance. For example, with size = 0.5, smallsize = 5 and
         // the players 6 apart, the result is 8.
-        cm.orthographicSize = Mathf.Abs(dis2) * size + smallsize;
+        cm.orthographicSize = Mathf.Abs(distance) * size + smallsize;
     }
 }
